@@ -5,9 +5,6 @@ using System.Windows.Forms;
 using Xunit;
 using アンダーサンプリング;
 
-// Windows Forms のテストは一つずつ順に実行する
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Zentelix.Tests
 {
     /// <summary>

@@ -19,7 +19,7 @@ namespace Zentelix.WaveformAudio
 	{
 		private byte[] inBuffer_;							// 入力データ確保用バッファ
 		private byte[] outBuffer_;							// 出力データ確保用バッファ
-		private short[] xn_;									// 計算用バッファ
+		private short[] xn_ = new short[0];			// 計算用バッファ（ToShortMono() までは空）
 
 		private WAVEFORMATEX fmtIn_;						// 入力 WAVEFORMATEX（waveform-audio フォーマット情報を含む構造体）
 		private WAVEFORMATEX fmtOut_;						// 出力 WAVEFORMATEX（waveform-audio フォーマット情報を含む構造体）
@@ -264,6 +264,11 @@ namespace Zentelix.WaveformAudio
                         xn_[n] = (short)((GetShort(4 * n) + GetShort(4 * n + 2)) / 2);
 			}
 
+			// 変換したデータを出力バッファにも書き込む（Play() と Write() が使う）
+			SetOutBufferSize(nData_);
+			for (int n = 0; n < nData_; n++)
+				SetOutBuffer(xn_[n], n);
+
 			// fmtOut_ にデータを設定
 			fmtOut_.wFormatTag = fmtIn_.wFormatTag;
 			fmtOut_.nChannels = 1;
@@ -337,8 +342,8 @@ namespace Zentelix.WaveformAudio
 		/// <returns></returns>
 		public int GetData(short[] yn)
 		{
-			// xn_ is null until ToShortMono runs, so calling this earlier throws rather than
-			// showing the message. yn must hold at least xn_.Length elements.
+			// xn_ is empty until ToShortMono runs, so calling this earlier shows the message and
+			// returns 0. yn must hold at least xn_.Length elements.
 			if (xn_.Length == 0)
 				ErrorMessage("変換されたデータが準備されていません．");
 			else
