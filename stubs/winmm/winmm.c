@@ -2,14 +2,16 @@
  * winmm.dll の代わり（Windows 以外でのスタブ）。
  * Zentelix.WaveformAudio.WaveformAudio が DllImport("winmm.dll") で呼ぶ関数だけを持つ。
  * - mmio*：RIFF WAVE ファイルを実際に読み書きする。
- * - waveOut*：サウンドデバイスの代わり。書き込まれたヘッダにすぐ WHDR_DONE を立てる。
- *   環境変数 WINMM_WAVEOUT がファイル名を指すときは，渡されたバイト列をそのファイルに追記する。
+ * - waveOut*：サウンドデバイスの代わり。書き込まれたバッファを実時間どおりに読み，終わるとヘッダに WHDR_DONE を立てる。
+ *   環境変数 WINMM_WAVEOUT がファイル名を指すときは，読んだバイト列をそのファイルに追記する。
  * 引数と構造体は WaveformAudio の宣言どおり。libwinmm.so としてビルドされ，Zentelix.dll の横に置かれる。
  */
+#include <pthread.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <time.h>
 
 typedef struct {
   uint32_t ckid, ckSize, fccType, dwDataOffset, dwFlags;
@@ -34,6 +36,9 @@ typedef struct {
 #define MMIOERR_CANNOTWRITE 262u
 #define MMIOERR_CANNOTSEEK 263u
 #define MMIOERR_CHUNKNOTFOUND 265u
+#define MMSYSERR_INVALHANDLE 5u
+#define MMSYSERR_NOMEM 7u
+#define WAVERR_STILLPLAYING 33u
 #define WHDR_DONE 0x00000001u
 #define WHDR_PREPARED 0x00000002u
 
@@ -139,12 +144,42 @@ uint32_t mmioAscend(void *h, MMCKINFO *ck, uint32_t flags) {
                                                                                          : MMIOERR_CANNOTSEEK;
 }
 
-/* ---------------- waveOut：サウンドデバイスの代わり ---------------- */
+/* ---------------- waveOut：サウンドデバイスの代わり ----------------
+ * waveOutWrite() に渡されたバッファを別のスレッドで実時間どおりに「再生」する。10 ms ごとにその間の
+ * バイトをバッファから読み（WINMM_WAVEOUT があればそのファイルに追記し），終わるとヘッダに WHDR_DONE を
+ * 立てる。本物のデバイスと同じく，再生が終わるまでバッファとヘッダを使い続ける。 */
+
+typedef struct {
+  uint32_t bytesPerSec;
+  WAVEHDR *wh;
+  const char *data;
+  uint32_t length;
+  pthread_t thread;
+  int started, closed;
+  volatile int stop;
+} Device;
+
+static void *play(void *arg) {
+  Device *d = (Device *)arg;
+  const char *name = getenv("WINMM_WAVEOUT");
+  FILE *f = name && *name ? fopen(name, "ab") : NULL;
+  uint32_t step = d->bytesPerSec / 100 ? d->bytesPerSec / 100 : 1;
+  for (uint32_t done = 0; !d->stop && done < d->length; done += step) {
+    uint32_t n = d->length - done < step ? d->length - done : step;
+    if (f) fwrite(d->data + done, 1, n, f);
+    nanosleep(&(struct timespec){0, 10000000}, NULL);
+  }
+  if (f) fclose(f);
+  d->wh->dwFlags |= WHDR_DONE;
+  return NULL;
+}
 
 uint32_t waveOutOpen(void **phwo, uint32_t device, const void *fmt, uint32_t callback, uint32_t instance,
                      uint32_t flags) {
-  (void)device, (void)fmt, (void)callback, (void)instance, (void)flags;
-  *phwo = malloc(1);
+  (void)device, (void)callback, (void)instance, (void)flags;
+  Device *d = calloc(1, sizeof(Device));
+  memcpy(&d->bytesPerSec, (const char *)fmt + 8, 4); /* WAVEFORMATEX の nAvgBytesPerSec */
+  *phwo = d;
   return 0;
 }
 
@@ -155,31 +190,39 @@ uint32_t waveOutPrepareHeader(void *hwo, WAVEHDR *wh, uint32_t size) {
 }
 
 uint32_t waveOutWrite(void *hwo, WAVEHDR *wh, uint32_t size) {
-  (void)hwo, (void)size;
-  const char *name = getenv("WINMM_WAVEOUT");
-  if (name && *name) {
-    FILE *f = fopen(name, "ab");
-    if (f) {
-      fwrite(wh->lpData, 1, wh->dwBufferLength, f);
-      fclose(f);
-    }
-  }
-  wh->dwFlags |= WHDR_DONE;
-  return 0;
+  (void)size;
+  Device *d = (Device *)hwo;
+  d->wh = wh;
+  d->data = (const char *)wh->lpData;
+  d->length = wh->dwBufferLength;
+  d->started = pthread_create(&d->thread, NULL, play, d) == 0;
+  return d->started ? 0 : MMSYSERR_NOMEM;
 }
 
+/* 再生中のヘッダは外せない */
 uint32_t waveOutUnprepareHeader(void *hwo, WAVEHDR *wh, uint32_t size) {
-  (void)hwo, (void)size;
+  (void)size;
+  Device *d = (Device *)hwo;
+  if (d && d->started && d->wh == wh && !(wh->dwFlags & WHDR_DONE)) return WAVERR_STILLPLAYING;
   wh->dwFlags &= ~WHDR_PREPARED;
   return 0;
 }
 
+/* 再生を止め，ヘッダに WHDR_DONE を立てる */
 uint32_t waveOutReset(void *hwo) {
-  (void)hwo;
+  Device *d = (Device *)hwo;
+  d->stop = 1;
+  if (d->started) pthread_join(d->thread, NULL);
+  d->started = 0;
   return 0;
 }
 
+/* 閉じたハンドルは解放せずに無効として残す（もう一度閉じられても壊れない） */
 uint32_t waveOutClose(void *hwo) {
-  free(hwo);
+  Device *d = (Device *)hwo;
+  if (!d || d->closed) return MMSYSERR_INVALHANDLE;
+  if (d->started && !(d->wh->dwFlags & WHDR_DONE)) return WAVERR_STILLPLAYING;
+  if (d->started) pthread_join(d->thread, NULL);
+  d->closed = 1;
   return 0;
 }

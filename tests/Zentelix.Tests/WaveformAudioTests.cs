@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Threading;
 using Xunit;
 using Zentelix.WaveformAudio;
 
@@ -95,8 +97,47 @@ namespace Zentelix.Tests
 
                 File.Delete(played);
                 Assert.True(wav.PlayOriginal());
-                wav.ResetPlay();
+                wav.WaitEndOfPlay();
                 Assert.Equal(data, File.ReadAllBytes(played));
+            }
+            finally { Environment.SetEnvironmentVariable("WINMM_WAVEOUT", null); }
+        }
+
+        // 再生中のオブジェクトはテストのスタックから参照しない（Mono はスタックから指される物を動かさない）
+        private WaveformAudio.WaveformAudio playing_;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void StartPlaying(short[] xn)
+        {
+            playing_ = new WaveformAudio.WaveformAudio();
+            playing_.SetData(xn, 4000);
+            Assert.True(playing_.Play());
+        }
+
+        [Fact]
+        public void PlaybackKeepsItsBufferAndHeaderThroughAGarbageCollectionAndResetPlayStopsIt()
+        {
+            var played = Path.Combine(dir_, "played.raw");
+            Environment.SetEnvironmentVariable("WINMM_WAVEOUT", played);
+            try
+            {
+                // 4000 Hz で 0.75 秒の音。バッファは 6000 バイトで，大きなオブジェクトとして固定される大きさより小さい
+                var xn = Enumerable.Range(0, 3000).Select(i => (short)(i * 7)).ToArray();
+                StartPlaying(xn);
+                // 再生中に GC で動かし，空いた所を新しい配列で埋める
+                GC.Collect();
+                var fill = Enumerable.Range(0, 8000).Select(i => new byte[1000]).ToArray();
+                Assert.True(playing_.IsPlay);
+                var wait = new Thread(() => playing_.WaitEndOfPlay()) { IsBackground = true };
+                wait.Start();
+                Assert.True(wait.Join(5000));
+                Assert.Equal(Bytes(xn), File.ReadAllBytes(played));
+
+                File.Delete(played);
+                StartPlaying(xn);
+                playing_.ResetPlay();
+                Assert.False(playing_.IsPlay);
+                Assert.True(!File.Exists(played) || File.ReadAllBytes(played).Length < 6000);
             }
             finally { Environment.SetEnvironmentVariable("WINMM_WAVEOUT", null); }
         }

@@ -29,7 +29,8 @@ namespace Zentelix.WaveformAudio
 																	// IsPlay（）でも使われる
 
 		private IntPtr hwo_;								// ウェーブフォームドライバのハンドル
-		private WAVEHDR waveHeader_;							// ウェーブヘッダが格納される構造体
+		private readonly WAVEHDR[] waveHeader_ = new WAVEHDR[1];	// ウェーブヘッダが格納される構造体（再生中は固定する）
+		private GCHandle hOut_, hHeader_;					// 再生中の出力バッファとウェーブヘッダの固定
 
 		private readonly int maxSize_;						// 扱うファイルサイズの最大値
 		private readonly int sizeOfWAVEHDR_;			// waveOutPrepareHeader() の引数用
@@ -302,12 +303,13 @@ namespace Zentelix.WaveformAudio
 		/// </summary>
 		public void WaitEndOfPlay()
 		{
-			// Playback is the busy-wait on the next line, which spins until the driver sets
-			// WHDR_DONE in waveHeader_.
-			waveOutUnprepareHeader(hwo_, ref waveHeader_, (uint)sizeOfWAVEHDR_);
+			// The busy-wait spins until the driver sets WHDR_DONE in waveHeader_; only then can the
+			// header be unprepared and the buffer and header unpinned.
 			while (IsPlay) ;						// 再生終了をデバイスが認識するまで待つ
+			waveOutUnprepareHeader(hwo_, ref waveHeader_[0], (uint)sizeOfWAVEHDR_);
 			waveOutClose(hwo_);
 			flagOpen_ = false;
+			Unpin();
 		}
 
 		/// <summary>
@@ -327,8 +329,9 @@ namespace Zentelix.WaveformAudio
 				return;
 
 			waveOutReset(hwo_);
-			waveOutUnprepareHeader(hwo_, ref waveHeader_, (uint)sizeOfWAVEHDR_);
+			waveOutUnprepareHeader(hwo_, ref waveHeader_[0], (uint)sizeOfWAVEHDR_);
 			waveOutClose(hwo_);
+			Unpin();
 			// Clearing the flag lets a later ResetPlay or the finalizer return early instead of
 			// closing the handle a second time.
 			flagOpen_ = false;						// waveOutOpen() で false に設定されているが
@@ -399,7 +402,7 @@ namespace Zentelix.WaveformAudio
 			outBuffer_ = new byte[2 * nData_];
 			for (int n = 0; n < nData_; n++)
 			{	if ((un[n] < -32768) || (32767 < un[n]))
-					{ ErrorMessage("short型で表せないデータです．"); return; 	}
+					{ nData_ = 0; ErrorMessage("short型で表せないデータです．"); return; 	}
                 Array.Copy(BitConverter.GetBytes((short)un[n]), 0, outBuffer_, 2 * n, 2);
 			}
 		}
@@ -443,9 +446,9 @@ namespace Zentelix.WaveformAudio
 					return false;
 				// Playback is treated as finished only once the driver has set WHDR_DONE in the
 				// header passed to waveOutWrite.
-				return (((waveHeader_.dwFlags & WHDR_DONE) == WHDR_DONE) ? false : true);
+				return (((waveHeader_[0].dwFlags & WHDR_DONE) == WHDR_DONE) ? false : true);
 				// IsPlay の先頭で flagOpen_ == false を判定しているので
-				// (waveHeader_.dwFlags & WHDR_DONE)（=1）で処理している
+				// (waveHeader_[0].dwFlags & WHDR_DONE)（=1）で処理している
 			}
 		}
 
@@ -600,27 +603,36 @@ namespace Zentelix.WaveformAudio
 			flagOpen_ = true;
 
 			// ウェーブヘッダ情報を waveHeader_ に放り込む
-			GCHandle hOut = GCHandle.Alloc(buffer, GCHandleType.Pinned);
-			waveHeader_.lpData = hOut.AddrOfPinnedObject();
+			// The device reads the buffer and sets WHDR_DONE in the header while it plays, so both
+			// stay pinned until Unpin() after the device is closed.
+			hOut_ = GCHandle.Alloc(buffer, GCHandleType.Pinned);
+			hHeader_ = GCHandle.Alloc(waveHeader_, GCHandleType.Pinned);
+			waveHeader_[0].lpData = hOut_.AddrOfPinnedObject();
 			// Buffer length is computed from nData_ frames. For PlayOriginal this uses the input
 			// block size, so it matches the bytes read.
-			waveHeader_.dwBufferLength = (uint)(fmt.nBlockAlign * nData_);
-			waveHeader_.dwFlags = 0;
-			waveHeader_.dwLoops = 0;
+			waveHeader_[0].dwBufferLength = (uint)(fmt.nBlockAlign * nData_);
+			waveHeader_[0].dwFlags = 0;
+			waveHeader_[0].dwLoops = 0;
 
-			// The handle is freed right after preparing, so the playing buffer is no longer
-			// pinned; playback depends on the array not being moved.
-			uint ret = waveOutPrepareHeader(hwo_, ref waveHeader_, (uint)sizeOfWAVEHDR_);
-			if (hOut.IsAllocated)
-				hOut.Free();
+			uint ret = waveOutPrepareHeader(hwo_, ref waveHeader_[0], (uint)sizeOfWAVEHDR_);
 			if (ret != MMSYSERR_NOERROR)
 			{	ErrorMessage("ウェーブヘッダの初期化に失敗しました．");
 				waveOutClose(hwo_);
+				flagOpen_ = false;
+				Unpin();
 				return false;
 			}
 
-			waveOutWrite(hwo_, ref waveHeader_, (uint)sizeOfWAVEHDR_);
+			waveOutWrite(hwo_, ref waveHeader_[0], (uint)sizeOfWAVEHDR_);
 			return true;
+		}
+
+		private void Unpin()
+		{
+			if (hOut_.IsAllocated)
+				hOut_.Free();
+			if (hHeader_.IsAllocated)
+				hHeader_.Free();
 		}
 
 		private void SetWAVEFORMATEX_16M(int fs)
