@@ -99,6 +99,10 @@ namespace アンダーサンプリング
             DrawSamples(gr, vD_, blue_, "離散時間信号");
             // Another 100 px down, at y = 270.
             DrawWave(gr, vR_, blue_, "再生アナログ信号", 100);
+            // ペンは描くたびに作るので，描き終えたら破棄する
+            black_.Dispose();
+            blue_.Dispose();
+            skyBlue_.Dispose();
         }
         //------------
         private void DrawWave(Graphics gr, double[] xn, Pen myPen, string str, int dy0 = 0)
