@@ -69,6 +69,7 @@ namespace Zentelix
             Pen p = new Pen(wfColor, 2) { LineJoin = LineJoin.Round };
             gr.SmoothingMode = SmoothingMode.AntiAlias;
             gr.DrawCurve(p, apntF);
+            p.Dispose();
             gr.SmoothingMode = SmoothingMode.Default;
             // The transform is reset so the next draw starts from the picture origin again.
             gr.ResetTransform();

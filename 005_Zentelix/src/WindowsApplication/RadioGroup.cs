@@ -42,9 +42,10 @@ namespace Zentelix.WindowsApplication
         /// <returns></returns>
         public bool IsChecked(params string[] str)
         {
-            // Checked is evaluated once per string, and the mapped text Fx_ is compared, not the
-            // raw text.
-            return str.Any(s => s == Checked);
+            // Checked is read once, so the message for no checked button appears only once, and
+            // the mapped text Fx_ is compared, not the raw text.
+            string checkedText = Checked;
+            return str.Any(s => s == checkedText);
         }
     }
 }
