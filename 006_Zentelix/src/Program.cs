@@ -119,6 +119,7 @@ namespace Zentelix
             var pen = new Pen(col,2) { LineJoin = System.Drawing.Drawing2D.LineJoin.Round };
             gr.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
             gr.DrawCurve(pen,array);
+            pen.Dispose();
             gr.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.Default;
             // The transform is reset because Draw translates the Graphics on every call and would
             // otherwise shift the next drawing.

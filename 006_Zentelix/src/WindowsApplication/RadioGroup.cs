@@ -35,6 +35,6 @@ namespace Zentelix.WindowsApplication
             }
         }
         //チェックされているか
-        public bool IsChecked(params string[] str) { return str.Any(s=>s==Checked); }
+        public bool IsChecked(params string[] str) { var text = Checked; return str.Any(s=>s==text); }
     }
 }
