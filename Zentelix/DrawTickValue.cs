@@ -37,7 +37,7 @@ namespace Zentelix
             // origin.
             float s = tb.Height*0.54f;
             // The vertical line reaches -s*log10(fRatio); with fRatio of 1 it has zero length.
-            gr.DrawLine(Pens.Black,0,0,0,-s*(float)Math.Log10((double)fRatio));
+            gr.DrawLine(Pens.Black,0,0,0,-s*(float)Math.Log10(fRatio));
 
             //周波数軸に目盛りを付ける
             var font = myForm.Font;

@@ -58,8 +58,7 @@ namespace Zentelix.Filter
             for (int i = delay_ - 2; i >= 0; i--)
                 xm_[i + 1] = xm_[i];
 
-            double yk = 0;
-            yk = xk_.Zip(hk_, (x, h) => x * h).Sum();             // LMSプロセッサ
+            double yk = xk_.Zip(hk_, (x, h) => x * h).Sum();             // LMSプロセッサ
 
             double error = xn - yk;
             // The LMS update h += mu·e·x. Too large a mu makes the coefficients diverge.

@@ -26,7 +26,7 @@ namespace Zentelix.Filter
                 yn += hk_[k] * vn_[k];
             }
             // Shift from the top down so each tap is copied before it is overwritten.
-            for (int i = (int)order_; i > 0; i--)
+            for (int i = order_; i > 0; i--)
             {
                 vn_[i] = vn_[i - 1];
             }

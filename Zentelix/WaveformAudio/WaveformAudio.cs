@@ -366,7 +366,7 @@ namespace Zentelix.WaveformAudio
 				ErrorMessage("変換されたデータが準備されていません．");
 			else
 				for (int n = 0; n < xn_.Length; n++)
-					yn[n] = (float)(xn_[n]);
+					yn[n] = xn_[n];
 			return xn_.Length;
 		}
 
@@ -446,7 +446,7 @@ namespace Zentelix.WaveformAudio
 					return false;
 				// Playback is treated as finished only once the driver has set WHDR_DONE in the
 				// header passed to waveOutWrite.
-				return (((waveHeader_[0].dwFlags & WHDR_DONE) == WHDR_DONE) ? false : true);
+				return (waveHeader_[0].dwFlags & WHDR_DONE) != WHDR_DONE;
 				// IsPlay の先頭で flagOpen_ == false を判定しているので
 				// (waveHeader_[0].dwFlags & WHDR_DONE)（=1）で処理している
 			}
@@ -559,11 +559,11 @@ namespace Zentelix.WaveformAudio
 		/// <returns></returns>
 		private bool DataChunk(IntPtr hmmio, MMCKINFO parentChunk)
 		{
-			MMCKINFO fmtChunk = new MMCKINFO();
-			fmtChunk.ckid = mmioStringToFOURCC("data", 0);
-			if (mmioDescend(hmmio, ref fmtChunk, ref parentChunk, MMIO_FINDCHUNK) != MMSYSERR_NOERROR)
+			MMCKINFO dataChunk = new MMCKINFO();
+			dataChunk.ckid = mmioStringToFOURCC("data", 0);
+			if (mmioDescend(hmmio, ref dataChunk, ref parentChunk, MMIO_FINDCHUNK) != MMSYSERR_NOERROR)
 				return ErrorMessageClose("data チャンクが見つかりません．", hmmio);
-			nDataByte_ = (int)fmtChunk.ckSize;
+			nDataByte_ = (int)dataChunk.ckSize;
 			
 			// ckSize is unsigned, so a value above int.MaxValue turns negative after the cast. The
 			// < 0 test catches that along with sizes over the configured maximum.
