@@ -64,23 +64,23 @@ namespace アンダーサンプリング
         private void Drawing(Graphics gr)
         {
             // Round joins soften the corners between the many short segments of each wave.
-            var black_ = new Pen(Color.Black, 1.0f);
-            var blue_ = new Pen(Color.Blue, 1.0f) { LineJoin = LineJoin.Round };
-            var skyBlue_ = new Pen(Color.SkyBlue, 1.0f) { LineJoin = LineJoin.Round };
+            var black = new Pen(Color.Black, 1.0f);
+            var blue = new Pen(Color.Blue, 1.0f) { LineJoin = LineJoin.Round };
+            var skyBlue = new Pen(Color.SkyBlue, 1.0f) { LineJoin = LineJoin.Round };
 
             // Transforms accumulate. This puts the first wave at (115, 50) and leaves room on the
             // left for the labels drawn at negative x.
             gr.TranslateTransform(115.0f, 50.0f);
-            DrawWave(gr, vA_, blue_, "元のアナログ信号");
+            DrawWave(gr, vA_, blue, "元のアナログ信号");
 
             // Y_UNIT_ gives 20 px per unit of amplitude, so an axis 45 px down clears the two-tone
             // sum, which peaks at no more than 1.8.
             int dy = (int)Math.Abs(Y_UNIT_) + 25;
-            gr.DrawLine(black_, 0.0f, dy, 320.0f, dy);
+            gr.DrawLine(black, 0.0f, dy, 320.0f, dy);
             // A tick every 100 points is 1 ms at 10 µs per point, and 100 × DT_ = 160 px.
             for (int i = 0; i <= DATA_D_; i += 100)
             {
-                gr.DrawLine(black_, i * DT_, dy + 2, i * DT_, dy - 2);
+                gr.DrawLine(black, i * DT_, dy + 2, i * DT_, dy - 2);
             }
             for (int i = 0; i <= DATA_D_; i += 100)
             {
@@ -93,16 +93,16 @@ namespace アンダーサンプリング
 
             // This offset adds to the earlier one. The original is redrawn in sky blue 120 px
             // lower, at y = 170, as a backdrop for the samples.
-            DrawWave(gr, vA_, skyBlue_, "", DY0_);
+            DrawWave(gr, vA_, skyBlue, "", DY0_);
             // No further offset, so the dots sit on the sky-blue wave. Drawing them after it keeps
             // them on top.
-            DrawSamples(gr, vD_, blue_, "離散時間信号");
+            DrawSamples(gr, vD_, blue, "離散時間信号");
             // Another 100 px down, at y = 270.
-            DrawWave(gr, vR_, blue_, "再生アナログ信号", 100);
+            DrawWave(gr, vR_, blue, "再生アナログ信号", 100);
             // ペンは描くたびに作るので，描き終えたら破棄する
-            black_.Dispose();
-            blue_.Dispose();
-            skyBlue_.Dispose();
+            black.Dispose();
+            blue.Dispose();
+            skyBlue.Dispose();
         }
         //------------
         private void DrawWave(Graphics gr, double[] xn, Pen myPen, string str, int dy0 = 0)
