@@ -37,15 +37,15 @@ namespace Zentelix.Filter
             float[] x_1 = Lpf(xn, hm1_);
             float[] x_2 = Lpf(xn, hm2_);
             float[] result = new float[nData * OVS_];
-            // The first T0_ output groups stay zero because xn[iData-7] needs iData≥7; that delay
-            // of 7 matches the group delay of the 16-tap branches, whose centre lies between taps
-            // 7 and 8.
+            // The first T0_ output groups stay zero because xn[iData-T0_] needs iData≥T0_; that
+            // delay of 7 matches the group delay of the 16-tap branches, whose centre lies between
+            // taps 7 and 8.
             for (int iData = T0_; iData < nData; iData++)
             {   //4 の倍数+3 の所は遅延させた入力，それ以外は補間値
                 result[OVS_ * iData] = x_0[iData];
                 result[OVS_ * iData + 1] = x_1[iData];
                 result[OVS_ * iData + 2] = x_2[iData];
-                result[OVS_ * iData + 3] = xn[iData - 7];
+                result[OVS_ * iData + 3] = xn[iData - T0_];
             }
             return result;
         }

@@ -67,16 +67,16 @@ namespace Zentelix.Filter
 
             // The output is four times as long as the input: for m from 7 upward, the four slots
             // 4m..4m+3 come from x0, x1, x2 and the delayed input.
-            float[] x3 = new float[nData * 4];
-            // Outputs before index T0_ stay zero, because xn[m - 7] would be out of range there.
+            float[] x3 = new float[nData * OVS_];
+            // Outputs before index T0_ stay zero, because xn[m - T0_] would be out of range there.
             for (int m = T0_; m < nData; m++)
             {
-                x3[4 * m] = x0[m];
-                x3[4 * m + 1] = x1[m];
-                x3[4 * m + 2] = x2[m];
+                x3[OVS_ * m] = x0[m];
+                x3[OVS_ * m + 1] = x1[m];
+                x3[OVS_ * m + 2] = x2[m];
                 // The fourth phase is the input delayed by 7 samples, lined up with the filter
                 // outputs.
-                x3[4 * m + 3] = xn[m - 7];
+                x3[OVS_ * m + 3] = xn[m - T0_];
             }
             return x3;
         }
